@@ -56,7 +56,7 @@ public class AdManager : MonoBehaviour {
 	void FzVideoADResult(string json) {
         JsonData jsonObj = JsonMapper.ToObject(json);
         bool result = (bool)jsonObj["result"];
-		RewardeVal = (int)jsonObj["result"];
+		RewardeVal = result ? 1 : 0;
 		if(result){
 			string state = (string)jsonObj["state"];
 			Debug.Log("show video :"+state);

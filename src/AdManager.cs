@@ -24,6 +24,8 @@ public class AdManager : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
         if (instance == null) {
             instance = this;
+        } else {
+            Destroy(gameObject);
         }
     }
     void Start () {

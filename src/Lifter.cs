@@ -67,7 +67,7 @@ public class Lifter : MonoBehaviour {
 				if(clamp < 2)
 				{
 					lifter.localPosition = new Vector3(lifter.localPosition.x, clamp, lifter.localPosition.z);
-					if(machineAudio != null){
+					if(machineAudio != null && !machineAudio.isPlaying){
                         machineAudio.Play();
                     }
 				}
@@ -82,7 +82,7 @@ public class Lifter : MonoBehaviour {
 				if(clamp > 0)
 				{
 					lifter.localPosition = new Vector3(lifter.localPosition.x, clamp, lifter.localPosition.z);
-					if(machineAudio != null){
+					if(machineAudio != null && !machineAudio.isPlaying){
                         machineAudio.Play();
                     }
 				}

@@ -191,10 +191,16 @@ namespace UnityEngine {
     }
 
     public class AudioSource : Behaviour {
+        float startedAt;
         public bool isPlaying { get; private set; }
+        /// <summary>
+        /// Seconds of the host's loop since Play, which starts the clip from the beginning.
+        /// </summary>
+        public float time { get { return isPlaying ? Time.time - startedAt : 0; } }
 
         public void Play() {
             isPlaying = true;
+            startedAt = Time.time;
         }
     }
 

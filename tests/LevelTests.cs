@@ -149,7 +149,7 @@ public class LevelTests : SceneTest {
             Host.Frame(0.02f);
         }
         Assert.InRange(fork.localPosition.y, 1.98f, 2);
-        Assert.True(GameObject.Find("sounds").GetComponent<AudioSource>().isPlaying);
+        Assert.InRange(GameObject.Find("sounds").GetComponent<AudioSource>().time, 2.7f, 2.8f);
         EventSystem.current.currentSelectedGameObject = GameObject.Find("Down");
         Host.Frame(0.02f);
         Assert.InRange(fork.localPosition.y, 1.97f, 1.99f);

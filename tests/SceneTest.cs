@@ -8,14 +8,18 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts on an emptied scene, with PlayerPrefs in a folder of its own and the console
-/// kept in log.
+/// Each test starts as a new run: on an emptied scene with no AdManager kept from an earlier test,
+/// with PlayerPrefs in a folder of its own and the console kept in log.
 /// </summary>
 public abstract class SceneTest {
     protected readonly StringWriter log = new StringWriter();
 
     protected SceneTest() {
         SceneManager.LoadScene("Test");
+        if (AdManager.instance) {
+            UnityEngine.Object.Destroy(AdManager.instance.gameObject);
+        }
+        AdManager.instance = null;
         PlayerPrefs.Open(Directory.CreateTempSubdirectory().FullName);
         GlobalValues.timer = 180;
         Input.mouseHeld = false;

@@ -78,7 +78,7 @@ public class GameManager : MonoBehaviour {
                 controls[1].SetActive(false);
                 level4.SetActive(true);
                 if (GlobalValues.selectedLevel == 1) {
-                    Invoke(("addCollider"), 2);
+                    Invoke("addCollider", 2);
                 }
             }
             if (GlobalValues.selectedLevel == 2) {
@@ -150,7 +150,7 @@ public class GameManager : MonoBehaviour {
         // Resets time in case the previous scene left it at 0 after a win or pause.
         Time.timeScale = 1;
         if (GlobalValues.selectedLevel == 4) {
-            Invoke(("addCollider"), 2);
+            Invoke("addCollider", 2);
         }
     }
 
@@ -187,17 +187,16 @@ public class GameManager : MonoBehaviour {
     /// Levels 0 and 1 finish only when their levels entry has no children left; level 9 takes its
     /// own branch and does not write unlock status.
     /// </summary>
-    public void LevelCompleted(int leveNumber) {
-        if (leveNumber < 2 && levels[leveNumber].childCount==0) {
+    public void LevelCompleted(int levelNumber) {
+        if (levelNumber < 2 && levels[levelNumber].childCount==0) {
             Debug.LogError("LevelOne Completed");
             iTween.ScaleTo(levelComplete, iTween.Hash("scale", new Vector3(1, 1, 1), "time", .4f, "ignoretimescale", true, "easetype", "linear"));
-            string[] temp = GlobalValues.levelStatus.Split(',');
+            string[] levelStatus = GlobalValues.levelStatus.Split(',');
             // Status string holds one entry per level; writing "0" at selectedLevel + 1 unlocks
             // the next level. Finishing the last level would index past the end, which is why
             // level 9 is handled apart.
-            temp[GlobalValues.selectedLevel + 1] = "0";
-            string informstion = string.Join(",", temp);
-            GlobalValues.levelStatus = informstion;
+            levelStatus[GlobalValues.selectedLevel + 1] = "0";
+            GlobalValues.levelStatus = string.Join(",", levelStatus);
             GlobalValues.gameWin = true;
             // Stars by remaining time: above 60 gives three, 31 to 60 gives two, 30 or less gives
             // one.
@@ -242,7 +241,7 @@ public class GameManager : MonoBehaviour {
             iTween.ScaleTo(levelComplete, iTween.Hash("scale", new Vector3(1, 1, 1), "time", .4f, "ignoretimescale", true, "easetype", "linear"));
             AudioListener.pause = true;
             
-        } else if (leveNumber >= 2) {
+        } else if (levelNumber >= 2) {
             Debug.LogWarning("LevelOne Completed");
 
 
@@ -264,10 +263,9 @@ public class GameManager : MonoBehaviour {
 
 
             iTween.ScaleTo(levelComplete, iTween.Hash("scale", new Vector3(1, 1, 1), "time", .4f, "ignoretimescale", true, "easetype", "linear"));
-            string[] temp = GlobalValues.levelStatus.Split(',');
-            temp[GlobalValues.selectedLevel + 1] = "0";
-            string informstion = string.Join(",", temp);
-            GlobalValues.levelStatus = informstion;
+            string[] levelStatus = GlobalValues.levelStatus.Split(',');
+            levelStatus[GlobalValues.selectedLevel + 1] = "0";
+            GlobalValues.levelStatus = string.Join(",", levelStatus);
             GlobalValues.gameWin = true;
             AudioListener.pause = true;
             Time.timeScale = 0;

@@ -18,17 +18,17 @@ public class Excator :MonoBehaviour {
         // Child 1 being active marks an object not yet dropped; deactivating children 0 and 1
         // below stops it counting twice.
         if (other.transform.GetChild(1).gameObject.activeSelf) {
-            float temp = fill.transform.localScale.x;
-            temp += .3f;
+            float fillScale = fill.localScale.x;
+            fillScale += .3f;
             // From scale 0 the drops go 0.3, 0.6, 0.9; a fourth would reach 1.2 and is ignored.
-            if (temp < 1) {
-                fill.localScale = new Vector3(temp, temp, temp);
+            if (fillScale < 1) {
+                fill.localScale = new Vector3(fillScale, fillScale, fillScale);
                 other.transform.GetChild(0).gameObject.SetActive(false);
                 other.transform.GetChild(1).gameObject.SetActive(false);
                 Debug.LogError("DropNow");
 
-                fillBar.fillAmount = temp;
-                if (temp >= 0.9f) {
+                fillBar.fillAmount = fillScale;
+                if (fillScale >= 0.9f) {
                     fillBar.fillAmount = 1;
                     // Delayed by 2 seconds so the last drop is visible before the completion
                     // screen.

@@ -20,20 +20,20 @@ public class FrontEndLoader :MonoBehaviour {
 
     void OnTriggerEnter(Collider other) {
         if (other.transform.GetChild(1).gameObject.activeSelf) {
-            float temp = fill.transform.localScale.x;
+            float fillScale = fill.localScale.x;
             // From scale 0 this gives 1, 2, 3, and the level completes on the third drop.
-            temp++;
-            Debug.LogWarning(temp);
-            if (temp <= 3) {
-                fill.localScale = new Vector3(temp, temp, temp);
+            fillScale++;
+            Debug.LogWarning(fillScale);
+            if (fillScale <= 3) {
+                fill.localScale = new Vector3(fillScale, fillScale, fillScale);
                 other.transform.GetChild(0).gameObject.SetActive(false);
                 other.transform.GetChild(1).gameObject.SetActive(false);
                 Debug.LogWarning("DropNow");
 
                 // The bar advances 0.3 per drop and is then forced to full on the last one.
-                fillBar.fillAmount = fillBar.fillAmount+=.3f;
+                fillBar.fillAmount += .3f;
                 // Exact float compare works here because whole-number increments stay exact.
-                if (temp==3) {
+                if (fillScale==3) {
                     fillBar.fillAmount =1;
                     Debug.LogWarning("Winner of level 5");
                     Invoke("WInCheck", 2);

@@ -156,7 +156,7 @@ public class GameManager : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        instruction.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = GlobalValues.instrutions[GlobalValues.selectedLevel];
+        instruction.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = GlobalValues.instructions[GlobalValues.selectedLevel];
         Invoke("InstructionOff", 4);
     }
 

@@ -20,7 +20,7 @@ public class GlobalValues : MonoBehaviour {
     /// <summary>
     /// Indexed by selectedLevel, so it needs one entry per level.
     /// </summary>
-    public static string[] instrutions = {
+    public static string[] instructions = {
         "在限定时间内，清理带红色标记的物体", "在限定时间内，清理带红色标记的物体",
         "在限定时间内，清理带红色标记的物体", "在限定时间内，清理带红色标记的物体",
         "在限定时间内，清理带红色标记的物体", "在限定时间内，清理带红色标记的物体",

@@ -11,7 +11,7 @@ public class LevelTests : SceneTest {
         GameManager manager = Level(0);
         Assert.True(On(manager.vehicles, 0) && On(manager.cam, 0) && On(manager.totalLevels, 0));
         Assert.False(On(manager.totalLevels, 1) || On(manager.vehicles, 1) || manager.map.activeSelf || manager.controls[0].activeSelf);
-        Assert.Equal(GlobalValues.instrutions[0], manager.instruction.transform.GetChild(0).GetComponent<Text>().text);
+        Assert.Equal(GlobalValues.instructions[0], manager.instruction.transform.GetChild(0).GetComponent<Text>().text);
         manager = Level(2);
         Assert.True(On(manager.vehicles, 2) && On(manager.cam, 2) && manager.level3Truck.activeSelf && manager.level3Pointer.activeSelf);
         Assert.True(manager.controls[0].activeSelf && manager.controls[1].activeSelf && manager.map.activeSelf);

@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class Lifter : MonoBehaviour {
 
-	private float clamp;
+	private float height;
 	public Transform lifter;
 	public float speed;
 	GameObject cube;
@@ -59,14 +59,14 @@ public class Lifter : MonoBehaviour {
 			// up Button
 			if(EventSystem.current.currentSelectedGameObject.name == "Up")
 			{
-				clamp = lifter.localPosition.y;
+				height = lifter.localPosition.y;
 				// Up steps 0.015 per frame and Down 0.01, so the fork rises faster; moves that
 				// would reach y 2 or y 0 are refused, not clamped.
-				clamp += 0.015f;
+				height += 0.015f;
 				
-				if(clamp < 2)
+				if(height < 2)
 				{
-					lifter.localPosition = new Vector3(lifter.localPosition.x, clamp, lifter.localPosition.z);
+					lifter.localPosition = new Vector3(lifter.localPosition.x, height, lifter.localPosition.z);
 					if(machineAudio != null && !machineAudio.isPlaying){
                         machineAudio.Play();
                     }
@@ -76,12 +76,12 @@ public class Lifter : MonoBehaviour {
 			// down Button
 			if(EventSystem.current.currentSelectedGameObject.name == "Down")
 			{
-				clamp = lifter.localPosition.y;
-				clamp -= 0.01f;
+				height = lifter.localPosition.y;
+				height -= 0.01f;
 				
-				if(clamp > 0)
+				if(height > 0)
 				{
-					lifter.localPosition = new Vector3(lifter.localPosition.x, clamp, lifter.localPosition.z);
+					lifter.localPosition = new Vector3(lifter.localPosition.x, height, lifter.localPosition.z);
 					if(machineAudio != null && !machineAudio.isPlaying){
                         machineAudio.Play();
                     }
